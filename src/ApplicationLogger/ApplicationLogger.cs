@@ -694,7 +694,7 @@ namespace ApplicationLogger
                     {
                         foreach (String loggerHostPidValuName in loggerHostPidValueNames)
                         {
-                            if (loggerHostPidValuName == Process.GetCurrentProcess().Id.ToString())
+                            if (loggerHostPidValuName == processId.ToString())
                             {
                                 isRegisteredLogger = true;
                                 break;
@@ -704,7 +704,7 @@ namespace ApplicationLogger
                     }
                     if (isRegisteredLogger)
                     {
-                        loggerHostRegKey.DeleteValue(Process.GetCurrentProcess().Id.ToString());
+                        loggerHostRegKey.DeleteValue(processId.ToString());
                         result = true;
                     }
                 }
