@@ -100,6 +100,8 @@ namespace ApplicationLogger.Tests
             String name = "ApplicationLoggerTests." + Guid.NewGuid().ToString("N");
 
             Assert.False(AmIAlive.Running(name, true));
+            // The probe holds nothing: ApplicationLogger polls it until its host holds the name
+            Assert.False(AmIAlive.Running(name, true));
             using (Mutex held = new Mutex(true, name))
             {
                 Assert.True(AmIAlive.Running(name, true));
