@@ -347,9 +347,7 @@ namespace ApplicationLogger
                 {
                     if (LoggingMode.LogToWindow == m_loggingMode)
                     {
-                        IntPtr hostLoggerWindowHanle = m_apppLoggerExeProc.MainWindowHandle;
-                        bool ret = false;
-                        ret = MessageSender.SendStringMessage(m_apppLoggerExeProc.MainWindowHandle, logInfo);
+                        MessageSender.SendStringMessage(m_apppLoggerExeProc.MainWindowHandle, logInfo);
                     }
                 }
             }
@@ -538,7 +536,6 @@ namespace ApplicationLogger
 
                         }
                     }
-                    appLoggerPidValueNames = appLoggerRegKey.GetValueNames();
                     if (isRegisteredProcess)
                     {
                         result = (Int32)appLoggerRegKey.GetValue(appLoggerPid.ToString(), 0);
