@@ -22,10 +22,8 @@ namespace ApplicationLogger
 
             try
             {
-                string testName = appName;
-
                 // Force creation of new Mutex if one doesn't exists
-                mutex = new System.Threading.Mutex(true, testName, out exists);
+                mutex = new System.Threading.Mutex(true, appName, out exists);
 
                 if (mutex != null && !exists) 
                 {
